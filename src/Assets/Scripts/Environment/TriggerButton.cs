@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TriggerButton : Trigger {
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Command 
+{
+    public string type;
+    public float value;
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TriggerCannonPuzzle : Trigger
+{
+    // Start is called before the first frame update
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class PickUp : MonoBehaviour
+{
+    public int type;
+    public int value;
+
+
+    private AudioSource m_Pickup_Sound = null;
+    // Start is called before the first frame update
+    void Start()
+    {
+        m_Pickup_Sound = GetComponent<AudioSource>();
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.transform.tag == "Player")
+        {
+            m_Pickup_Sound.PlayDelayed(10);
+            col.gameObject.GetComponent<PlayerController>().manager.AddPickUp(type, value);
+            Destroy(gameObject);
+        }
+    }
+
+    
+}
