@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Interactive trigger of a computer that only Ada can use (see PhysicsObject.OnTriggerEnter).
+public class BasePcTrigger : Trigger
+{
+}

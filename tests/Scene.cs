@@ -1,0 +1,43 @@
+// Helpers shared by the tests: the engine runs one scene at a time, so the tests run one at a time.
+using System.Collections.Generic;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Scene
+{
+    /// <summary>An empty scene of the given name (the engine is reset).</summary>
+    public static void Empty(string name = "Test")
+    {
+        Host.Reset(name);
+        System.Console.SetError(System.IO.TextWriter.Null);
+    }
+
+    public static T Get<T>(object target, string field) =>
+        (T)Field(target.GetType(), field).GetValue(target);
+
+    static System.Reflection.FieldInfo Field(System.Type type, string name)
+    {
+        for (System.Type t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return f;
+        }
+        throw new System.MissingFieldException(type.Name, name);
+    }
+}
+
+/// <summary>Reads the commands InputManager gives, frame by frame, as GameManager does.</summary>
+public class CommandProbe : MonoBehaviour
+{
+    public InputManager input;
+    public List<List<string>> frames = new List<List<string>>();
+
+    void Update()
+    {
+        var types = new List<string>();
+        foreach (Command c in input.CheckCommands(0)) types.Add(c.type);
+        frames.Add(types);
+    }
+}
