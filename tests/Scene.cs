@@ -13,6 +13,17 @@ public static class Scene
         System.Console.SetError(System.IO.TextWriter.Null);
     }
 
+    /// <summary>The example's level, with what `build` adds to its scene, run until the heroes have spawned
+    /// and landed (Nature active).</summary>
+    public static PlayerManager Level(System.Action build = null)
+    {
+        global::Level.Start();
+        build?.Invoke();
+        System.Console.SetError(System.IO.TextWriter.Null);
+        Host.Frames(30);
+        return Object.FindObjectOfType<PlayerManager>();
+    }
+
     public static T Get<T>(object target, string field) =>
         (T)Field(target.GetType(), field).GetValue(target);
 

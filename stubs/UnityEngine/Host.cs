@@ -117,13 +117,15 @@ namespace UnityEngine
         }
 
         // ---- lifecycle ----
-        /// <summary>As in a scene load, what is built after Reset (or by a scene builder) wakes once it is all there.</summary>
+        /// <summary>As in a scene load, what is built after Reset (or by a scene builder) wakes once it is all there;
+        /// what destroys itself in Awake is gone before any Start.</summary>
         static void FinishLoading()
         {
             loading = false;
             foreach (Component c in pendingAwake.ToList())
                 if (!c.destroyed && c.gameObject.activeInHierarchy) Awaken(c);
             pendingAwake.Clear();
+            RunDestroys();
         }
         internal static void Awaken(Component c)
         {
