@@ -33,7 +33,7 @@ public class VideoManager : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.Return))
             {
-                streamVideo = uiManager.librasPanel.GetComponentInChildren<StreamVideo>();
+                streamVideo = uiManager.librasPanel.GetComponentInChildren<StreamVideo>(true);
 
                 NextVideo();
             }
@@ -64,7 +64,7 @@ public class VideoManager : MonoBehaviour
     {
         if (other.CompareTag("Player") && !endDialog)
         {
-            streamVideo = uiManager.librasPanel.GetComponentInChildren<StreamVideo>();
+            streamVideo = uiManager.librasPanel.GetComponentInChildren<StreamVideo>(true);
             if (streamVideo == null)
             {
                 Debug.LogError("streamvideo null");
