@@ -21,10 +21,16 @@ namespace UnityEngine
             get => (Material[])Instances().Clone();
             set { slots = (Material[])(value ?? new Material[0]).Clone(); instances = (Material[])slots.Clone(); }
         }
-        // The unit cube under the transform.
+        // The unit cube under the transform (scaled, then rotated), as a world axis-aligned box.
         public Bounds bounds
         {
-            get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+            get
+            {
+                Vector3 s = transform.lossyScale; Quaternion r = transform.rotation;
+                Vector3 x = r * new Vector3(s.x, 0, 0), y = r * new Vector3(0, s.y, 0), z = r * new Vector3(0, 0, s.z);
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x),
+                    Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z)));
+            }
         }
         Material[] Instances() => instances ??= Array.ConvertAll(slots, m => m == null ? null : new Material(m));
     }

@@ -17,6 +17,10 @@ public class BallExplosion : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
+        if (mesh.enabled)
+        {
+            GetComponentInParent<BallExplosionPuzzle>().Decrement();
+        }
         particle.Play();
         mesh.enabled = false;
     }
