@@ -13,7 +13,7 @@ public class PPManager : MonoBehaviour
 
     PostProcessProfile mProf;
 
-    float speed;
+    public float speed;
     // Start is called before the first frame update
     void Awake()
     {

@@ -18,6 +18,7 @@ public class TriggerPostProcess : MonoBehaviour {
         {
             manager.targetGrading = pro.GetSetting<ColorGrading>();
             manager.transitionTime = transition;
+            manager.speed = speed;
         }
     }
 }
