@@ -44,7 +44,7 @@ public class BossWood : Enemy
         base.Update();
         if (!target)
         {
-            GameObject FindTarget = GameObject.FindGameObjectWithTag("Ada"); 
+            GameObject FindTarget = GameObject.FindGameObjectWithTag("Player"); 
             if (FindTarget)
             {
                 target = FindTarget.transform;

@@ -47,7 +47,7 @@ public class BossProjectile : MonoBehaviour
         if (other.gameObject.transform.tag == "Player")
         {
             Instantiate(damageEffect, transform.position, transform.rotation);
-            other.GetComponent<PlayerController>().Damage(0);
+            other.GetComponent<PlayerController>().Damage(damage);
         }
         Destroy(gameObject);
     }
