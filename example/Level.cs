@@ -106,6 +106,10 @@ public static class Level
         body.height = 2;
         hero.AddComponent<Animator>().AddLayer(animatorLayer);
         hero.AddComponent<MeshRenderer>();
+        // A trigger child: AdaBoots and AdaWeapon know the hero by its collider's parent tagged "Player".
+        var sensor = Child(hero, "Sensor").AddComponent<BoxCollider>();
+        sensor.isTrigger = true;
+        sensor.center = body.center;
         var controller = hero.AddComponent<T>();
         controller.speed = 6;
         hero.AddComponent<PlaneItem>();

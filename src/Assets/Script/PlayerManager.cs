@@ -400,6 +400,10 @@ public class PlayerManager : MonoBehaviour
         {
             health--;
         }
+        if(health <= 0)
+        {
+            Death();
+        }
     }
 
     public virtual void Damage(int damage) // Tira N vida/s
