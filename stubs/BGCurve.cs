@@ -14,11 +14,11 @@ namespace BansheeGz.BGSpline.Curve
             get
             {
                 // A clone shares the array with its original: it takes its own points, at the same local positions.
-                if (points.Any(p => p != null && !ReferenceEquals(p.curve, this)))
-                    points = points.Select(p => p == null ? null : new BGCurvePoint(this, p.local, false)).ToArray();
+                if (points.Any(p => !ReferenceEquals(p.curve, this)))
+                    points = points.Select(p => new BGCurvePoint(this, p.local, false)).ToArray();
                 return points;
             }
-            set => points = value ?? new BGCurvePoint[0];
+            set => points = value;
         }
     }
 
@@ -45,15 +45,14 @@ namespace BansheeGz.BGSpline.Curve
         readonly BGCurve curve;
         public BGCurveBaseMath(BGCurve curve, Config config) { this.curve = curve; }
 
-        Vector3[] Positions() => curve.Points.Where(p => p != null).Select(p => p.PositionWorld).ToArray();
+        Vector3[] Positions() => curve.Points.Select(p => p.PositionWorld).ToArray();
 
-        // The length of the polyline up to the point of that index; -1 for the whole of it.
-        public float GetDistance(int pointIndex = -1)
+        // The length of the whole polyline (src passes -1 only).
+        public float GetDistance(int pointIndex)
         {
             Vector3[] p = Positions();
-            int end = pointIndex < 0 || pointIndex >= p.Length ? p.Length - 1 : pointIndex;
             float length = 0f;
-            for (int i = 0; i < end; i++) length += Vector3.Distance(p[i], p[i + 1]);
+            for (int i = 0; i < p.Length - 1; i++) length += Vector3.Distance(p[i], p[i + 1]);
             return length;
         }
 

@@ -1,5 +1,4 @@
 // Stand-in for the post-processing stack's volume, profile and effect settings (nothing is drawn), written from the calls in src/.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,8 +7,8 @@ namespace UnityEngine.Rendering.PostProcessing
     public class PostProcessVolume : MonoBehaviour
     {
         PostProcessProfile assigned;
-        // An empty profile until one is set.
-        public PostProcessProfile profile { get => assigned ??= new PostProcessProfile(); set => assigned = value; }
+        // An empty profile, made on first use.
+        public PostProcessProfile profile => assigned ??= new PostProcessProfile();
     }
 
     public class PostProcessProfile : Object
@@ -22,9 +21,9 @@ namespace UnityEngine.Rendering.PostProcessing
             outSetting = GetSetting<T>();
             return !(outSetting is null);
         }
+        // src removes the effect before adding it again.
         public T AddSettings<T>() where T : PostProcessEffectSettings, new()
         {
-            if (GetSetting<T>() != null) throw new InvalidOperationException("An effect of type " + typeof(T).Name + " is already in the profile");
             var effect = new T();
             settings.Add(effect);
             return effect;
@@ -45,7 +44,7 @@ namespace UnityEngine.Rendering.PostProcessing
     public sealed class Vector4Parameter : ParameterOverride<Vector4> { }
     public sealed class GradingModeParameter : ParameterOverride<GradingMode> { }
 
-    public enum GradingMode { LowDefinitionRange, HighDefinitionRange, External }
+    public enum GradingMode { HighDefinitionRange }
 
     // Defaults are the neutral grading.
     public sealed class ColorGrading : PostProcessEffectSettings

@@ -9,18 +9,9 @@ using Xunit;
 
 public class EnemyTests
 {
-    static GameObject prefabs;
-
-    // A prefab: inactive under a container, as Level.cs holds them.
-    static GameObject Prefab(string name, Vector3 at = default)
-    {
-        if (!prefabs) { prefabs = new GameObject("EnemyPrefabs"); prefabs.SetActive(false); }
-        return Level.Child(prefabs, name, null, at);
-    }
-
     static GameObject Effect(string name)
     {
-        var effect = Prefab(name);
+        var effect = Scene.Prefab(name);
         effect.AddComponent<ParticleSelfDestroy>();
         return effect;
     }
@@ -155,7 +146,7 @@ public class EnemyTests
         Trigger<BoxCollider>(go, new Vector3(6, 3, 2));
         var animator = go.AddComponent<Animator>();
         var boss = go.AddComponent<BossWood>();
-        boss.unitFrame = Prefab("BossFrame");
+        boss.unitFrame = Scene.Prefab("BossFrame");
         Level.Child(boss.unitFrame, "LifeBar").AddComponent<UIProgressBar>();
 
         var area = new GameObject("BossArea");
@@ -220,16 +211,16 @@ public class EnemyTests
         boss.ThornsPosition = new[] { Level.Child(go, "Thorn", null, new Vector3(-12, 0, 0)).transform };
         boss.SpawnsPosition = new[] { 6f, 8f }.Select(x => Level.Child(go, "Spawn", null, new Vector3(-x, 0, 0)).transform).ToArray();
 
-        boss.projectilePrefab = Prefab("Projectile");
+        boss.projectilePrefab = Scene.Prefab("Projectile");
         boss.projectilePrefab.AddComponent<Rigidbody>();
         Trigger<SphereCollider>(boss.projectilePrefab, default).radius = 0.3f;
         var projectile = boss.projectilePrefab.AddComponent<BossProjectile>();
         projectile.damage = 2;
         projectile.damageEffect = Effect("Splash");
-        boss.thornPrefab = Prefab("Thorns");
+        boss.thornPrefab = Scene.Prefab("Thorns");
         Trigger<BoxCollider>(boss.thornPrefab, new Vector3(1, 2, 1));
         boss.thornPrefab.AddComponent<BossThorns>().damage = 1;
-        boss.enemyPrefab = Prefab("Minion");
+        boss.enemyPrefab = Scene.Prefab("Minion");
 
         var states = new HashSet<FinalBoss.States>();
         var hurts = new HashSet<int>();

@@ -293,9 +293,7 @@ public class LevelObjectTests
     {
         Scene.Level();
         Curve(new GameObject("PlayerPath") { tag = "PlayerPath" }, new Vector3(-50, 0, 0), new Vector3(50, 0, 0));
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        var frame = Level.Child(prefabs, "BossFrame");
+        var frame = Scene.Prefab("BossFrame");
         Level.Child(frame, "Bar").AddComponent<UIProgressBar>();
         var boss = new GameObject("BossWood");
         boss.transform.position = new Vector3(40, 0, 0);

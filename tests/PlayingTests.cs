@@ -18,12 +18,10 @@ public class PlayingTests
         return UnityEngine.Object.FindObjectOfType<PlayerManager>();
     }
 
-    static PlayerController Hero(PlayerManager p) => p.charActive == 0 ? p.ada : p.nature;
-
     /// <summary>Holds the key until the hero passes x, or is gone with the level it was in.</summary>
     static void Walk(PlayerManager p, KeyCode key, float x)
     {
-        var hero = Hero(p);
+        var hero = Scene.Hero(p);
         Host.Hold(key);
         for (int i = 0; i < 300 && hero && (hero.transform.position.x - x) * (key == KeyCode.D ? 1 : -1) < 0; i++) Host.Frame();
         Host.Release(key);
@@ -46,28 +44,21 @@ public class PlayingTests
         return go;
     }
 
-    static GameObject Prefab(string name)
-    {
-        var holder = new GameObject(name + " prefab");
-        holder.SetActive(false);
-        return Level.Child(holder, name);
-    }
-
     static EnemyController Enemy(float x, float z = 0)
     {
         var go = Box("Enemy", "Enemy", x, false, z);
         go.layer = Level.EnemyLayer;
         go.AddComponent<Rigidbody>();
         var enemy = go.AddComponent<EnemyController>();
-        enemy.damageEffect = Prefab("Hit");
-        enemy.deathEffect = Prefab("Death");
+        enemy.damageEffect = Scene.Prefab("Hit");
+        enemy.deathEffect = Scene.Prefab("Death");
         return enemy;
     }
 
     static BossController Boss(float x, float z = 0)
     {
         var boss = Box("Boss", "Boss", x, false, z).AddComponent<BossController>();
-        boss.damageEffect = Prefab("BossHit");
+        boss.damageEffect = Scene.Prefab("BossHit");
         return boss;
     }
 

@@ -8,11 +8,9 @@ using Xunit;
 public class PuzzleTests
 {
     // ---- the hero and the scene's pieces ----
-    static PlayerController Hero(PlayerManager p) => p.charActive == 0 ? p.ada : (PlayerController)p.nature;
-
     static void Place(PlayerManager p, float x)
     {
-        Hero(p).transform.position = new Vector3(x, 0, 0);
+        Scene.Hero(p).transform.position = new Vector3(x, 0, 0);
         Host.Frames(2);
     }
 
@@ -39,13 +37,6 @@ public class PuzzleTests
         var t = Box(typeof(T).Name, new Vector3(x, 1, 0), new Vector3(1, 2, 1), true, "InteractiveTrigger").AddComponent<T>();
         t.ID = id;
         return t;
-    }
-
-    static GameObject Prefab(string name)
-    {
-        var holder = new GameObject(name + "Prefab");
-        holder.SetActive(false);
-        return Level.Child(holder, name);
     }
 
     static ProximityDoor Door(float x)
@@ -356,11 +347,11 @@ public class PuzzleTests
             var shoot = cannon.gameObject.AddComponent<ShootCannonPuzzle>();
             shoot.ID = 11;
             Level.Set(shoot, "ShootPosition", cannon.transform);
-            var shell = Prefab("Projectile");
+            var shell = Scene.Prefab("Projectile");
             shell.tag = "Projectile";
             shell.AddComponent<Rigidbody>();
             shell.AddComponent<SphereCollider>().radius = 0.2f;
-            shell.AddComponent<BossProjectile>().damageEffect = Prefab("Explosion");
+            shell.AddComponent<BossProjectile>().damageEffect = Scene.Prefab("Explosion");
             Level.Set(shoot, "projectilePrefab", shell);
             platform = Box("Platform", new Vector3(40, 1, 0), new Vector3(4, 0.5f, 2), false).AddComponent<PlataformUp>();
             platform.gameObject.AddComponent<Animator>();
@@ -509,7 +500,7 @@ public class PuzzleTests
             bulbs[0] = Bulb(puzzle, 20);
             bulbs[1] = Bulb(puzzle, 30);
             puzzle.door = Door(40);
-            puzzle.destroyer = Prefab("Effect");
+            puzzle.destroyer = Scene.Prefab("Effect");
             puzzle.prancha = Plank(50, 13);
             puzzle.bulbDir = 1;
         });

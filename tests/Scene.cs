@@ -24,6 +24,18 @@ public static class Scene
         return Object.FindObjectOfType<PlayerManager>();
     }
 
+    /// <summary>The active hero.</summary>
+    public static PlayerController Hero(PlayerManager p) => p.charActive == 0 ? p.ada : (PlayerController)p.nature;
+
+    static GameObject prefabs;
+
+    /// <summary>A prefab: inactive under a container, as Level.cs holds them.</summary>
+    public static GameObject Prefab(string name, Vector3 at = default)
+    {
+        if (!prefabs) { prefabs = new GameObject("Prefabs"); prefabs.SetActive(false); }
+        return global::Level.Child(prefabs, name, null, at);
+    }
+
     public static T Get<T>(object target, string field) =>
         (T)Field(target.GetType(), field).GetValue(target);
 

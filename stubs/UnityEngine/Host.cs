@@ -35,7 +35,7 @@ namespace UnityEngine
         public static int FrameCount { get; private set; }
 
         /// <summary>Empties the world: every object, pending call, key, axis, pref and scene builder.</summary>
-        public static void Reset(string sceneName = "")
+        public static void Reset(string sceneName)
         {
             foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); destroys.Clear(); invokes.Clear(); coroutines.Clear();
@@ -71,7 +71,6 @@ namespace UnityEngine
             {
                 fixedTime -= Time.fixedDeltaTime;
                 Time.inFixed = true;
-                Time.fixedTime += Time.fixedDeltaTime;
                 foreach (Behaviour b in Live()) Send(b, "FixedUpdate");
                 Physics.Step();
                 Time.inFixed = false;
@@ -106,6 +105,11 @@ namespace UnityEngine
             if (m == null) return null;
             try { return m.Invoke(c, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
+        /// <summary>Sends the message to every MonoBehaviour of the object.</summary>
+        internal static void SendAll(GameObject go, string message, object arg)
+        {
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Send(b, message, arg);
         }
         static MethodInfo Find(Type type, string name, int count)
         {
@@ -251,22 +255,19 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
+        // src clones GameObjects only.
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, (Vector3, Quaternion)? place)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component))
                 CopyFields(pair.Key, pair.Value, map, pair.Key.GetType());
-            if (parent != null)
-            {
-                copy.transform.SetParent(parent, false);
-                if (worldPositionStays) { copy.transform.position = source.transform.position; copy.transform.rotation = source.transform.rotation; }
-            }
+            if (parent != null) copy.transform.SetParent(parent, worldPositionStays);
             if (place.HasValue) copy.transform.SetPositionAndRotation(place.Value.Item1, place.Value.Item2);
             if (copy.activeInHierarchy) AwakenTree(copy);
-            return map[original];
+            return copy;
         }
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {

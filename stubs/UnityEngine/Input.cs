@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public static bool GetKey(KeyCode key) => Host.held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => Host.down.Contains(key);
-        public static bool GetKeyDown(string name) => Enum.TryParse(name.Replace(" ", ""), true, out KeyCode key) && GetKeyDown(key);
+        public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode key) && GetKeyDown(key);
         public static float GetAxis(string axis) => Host.axes.TryGetValue(axis, out float v) ? v : 0;
         public static bool anyKey => Host.held.Count > 0;
     }

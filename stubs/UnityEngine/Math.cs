@@ -140,12 +140,11 @@ namespace UnityEngine
             return f >= 360f || f == 0f ? 0f : f;
         }
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
             if (f == Vector3.zero) return identity;
-            Vector3 r = Vector3.Cross(upwards, f);
+            Vector3 r = Vector3.Cross(Vector3.up, f);
             if (r.magnitude < 1e-6f)
             {
                 Vector3 altUp = Vector3.Cross(f, Vector3.right);
@@ -218,7 +217,7 @@ namespace UnityEngine
     public static class Random
     {
         private static readonly System.Random generator = new System.Random(12345);
-        public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
+        public static int Range(int minInclusive, int maxExclusive) => generator.Next(minInclusive, maxExclusive);
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)(generator.Next(0, int.MaxValue) / (double)(int.MaxValue - 1)) * (maxInclusive - minInclusive);
     }
 
@@ -232,13 +231,11 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center { get; set; }
-        public Vector3 extents { get; set; }
+        public Vector3 center { get; }
+        public Vector3 extents { get; }
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
         public bool Intersects(Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, false, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => (T)Host.Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Host.Clone(original, parent, false, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
             => (T)Host.Clone(original, parent, worldPositionStays, null);
 
@@ -107,10 +106,10 @@ namespace UnityEngine
             found.AddRange(go.components.OfType<T>());
             foreach (Transform child in go.transform) Collect(child.gameObject, includeInactive, found);
         }
-        public T GetComponentInParent<T>(bool includeInactive = false)
+        public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
+                if (t.gameObject.activeInHierarchy)
                 {
                     T c = t.gameObject.components.OfType<T>().FirstOrDefault();
                     if (c != null) return c;
@@ -129,14 +128,14 @@ namespace UnityEngine
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get => owner.tag; set => owner.tag = value; }
+        public string tag => owner.tag;
         public bool CompareTag(string t) => owner.tag == t;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>(bool includeInactive = false) => owner.GetComponentInParent<T>(includeInactive);
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -164,8 +163,5 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Host.StartCoroutine(this, (IEnumerator)Host.Send(this, methodName), methodName);
         public void StopCoroutine(string methodName) => Host.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, c => c == routine);
-        public void StopAllCoroutines() => Host.StopCoroutines(this, c => true);
     }
 }

@@ -28,18 +28,13 @@ namespace UnityEngine
         internal static readonly Dictionary<string, int> hostLayers = new Dictionary<string, int>();
         int mask;
 
-        public int value { get => mask; set => mask = value; }
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int m) => new LayerMask { mask = m };
 
         public static int NameToLayer(string layerName) =>
-            layerName != null && (unityLayers.TryGetValue(layerName, out int l) || hostLayers.TryGetValue(layerName, out l)) ? l : -1;
+            unityLayers.TryGetValue(layerName, out int l) || hostLayers.TryGetValue(layerName, out l) ? l : -1;
         /// <summary>Host side: names a layer (as the project's tag manager would), for NameToLayer.</summary>
-        public static void SetLayerName(int layer, string layerName)
-        {
-            foreach (string old in hostLayers.Where(p => p.Value == layer).Select(p => p.Key).ToList()) hostLayers.Remove(old);
-            if (!string.IsNullOrEmpty(layerName)) hostLayers[layerName] = layer;
-        }
+        public static void SetLayerName(int layer, string layerName) => hostLayers[layerName] = layer;
     }
 
     public static class Physics
@@ -47,25 +42,24 @@ namespace UnityEngine
         const int DefaultRaycastLayers = ~(1 << 2);   // every layer but "Ignore Raycast"
         const float Skin = 1e-5f;                     // overlaps thinner than this are not pushed out
         const float Touch = 1e-3f;                    // boxes this close still touch (triggers, contacts)
-        static readonly Vector3 earthGravity = new Vector3(0f, -9.81f, 0f);
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static List<(Collider, Collider)> triggers = new List<(Collider, Collider)>();
         static List<(Collider, Collider)> contacts = new List<(Collider, Collider)>();
 
-        public static Vector3 gravity { get; private set; } = earthGravity;
+        public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
             var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
             if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
         }
 
         // ---- queries ----
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance,
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
             => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity,
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance,
             int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             hitInfo = default;
@@ -82,22 +76,19 @@ namespace UnityEngine
             return found;
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1,
-            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-            => Live().Where(c => Passes(c, layerMask, queryTriggerInteraction) && SqrDistance(c.bounds, position) <= radius * radius).ToArray();
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
+            => Live().Where(c => Passes(c, -1, QueryTriggerInteraction.UseGlobal) && SqrDistance(c.bounds, position) <= radius * radius).ToArray();
 
         /// <summary>The orientation is ignored: the box is axis-aligned.</summary>
-        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = -1,
-            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
         {
             var box = new Bounds(center, Abs(halfExtents) * 2f);
-            return Live().Where(c => Passes(c, layerMask, queryTriggerInteraction) && c.bounds.Intersects(box)).ToArray();
+            return Live().Where(c => Passes(c, layerMask, QueryTriggerInteraction.UseGlobal) && c.bounds.Intersects(box)).ToArray();
         }
 
         // ---- frame loop side ----
         internal static void Reset()
         {
-            gravity = earthGravity;
             ignoredLayers.Clear();
             LayerMask.hostLayers.Clear();
             triggers = new List<(Collider, Collider)>();
@@ -167,9 +158,8 @@ namespace UnityEngine
         static void Tell(Collider self, string message, object arg)
         {
             GameObject go = self.gameObject, bodyObject = self.Body?.gameObject;
-            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Host.Send(b, message, arg);
-            if (bodyObject != null && !ReferenceEquals(bodyObject, go))
-                foreach (MonoBehaviour b in bodyObject.components.OfType<MonoBehaviour>().ToList()) Host.Send(b, message, arg);
+            Host.SendAll(go, message, arg);
+            if (bodyObject != null && !ReferenceEquals(bodyObject, go)) Host.SendAll(bodyObject, message, arg);
         }
 
         // ---- helpers ----

@@ -45,7 +45,6 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
         public override Bounds bounds
         {
@@ -53,7 +52,7 @@ namespace UnityEngine
             {
                 Vector3 s = Physics.Abs(transform.lossyScale);
                 float d = 2f * Math.Abs(radius) * Math.Max(s.x, Math.Max(s.y, s.z));
-                return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d));
+                return new Bounds(transform.position, new Vector3(d, d, d));
             }
         }
     }
@@ -69,11 +68,10 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f;
         public float height = 2f;
         [NonSerialized] bool grounded;
 
-        public override Bounds bounds => Capsule(center, radius, height);
+        public override Bounds bounds => Capsule(center, 0.5f, height);
         /// <summary>The last Move was stopped from below.</summary>
         public bool isGrounded => grounded;
 
@@ -90,9 +88,7 @@ namespace UnityEngine
                 if (!hits.Any(h => ReferenceEquals(h.collider, other)))
                     hits.Add(new ControllerColliderHit { collider = other, normal = normal, point = Physics.ContactPoint(bounds, other.bounds, normal) });
             }
-            foreach (ControllerColliderHit hit in hits)
-                foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>().ToList())
-                    Host.Send(b, "OnControllerColliderHit", hit);
+            foreach (ControllerColliderHit hit in hits) Host.SendAll(gameObject, "OnControllerColliderHit", hit);
         }
     }
 
@@ -100,7 +96,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1f;
         public bool useGravity = true;
         public bool isKinematic;
         public bool freezeRotation;   // kept as state: bodies never rotate here
@@ -113,7 +108,7 @@ namespace UnityEngine
         /// <summary>Queued for the next physics step.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => forces.Add((force, mode));
         /// <summary>As AddForce: bodies do not rotate, so the position adds no torque.</summary>
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) => AddForce(force, mode);
+        public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
         /// <summary>At the next physics step the body goes to this position (instead of moving by its velocity).</summary>
         public void MovePosition(Vector3 position) => moveTarget = position;
 
@@ -129,9 +124,8 @@ namespace UnityEngine
                 return;
             }
             if (useGravity) velocity += Physics.gravity * dt;
-            float m = mass > 0 ? mass : 1f;
             foreach (var (f, mode) in queued)
-                velocity += mode == ForceMode.Force ? f / m * dt : mode == ForceMode.Acceleration ? f * dt : mode == ForceMode.Impulse ? f / m : f;
+                velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * dt : f;   // mass 1
             Vector3 motion = target.HasValue ? target.Value - transform.position : velocity * dt;
             List<Collider> own = GetComponentsInChildren<Collider>().Where(c => c.Live && !c.isTrigger && ReferenceEquals(c.Body, this)).ToList();
             foreach (var (_, _, normal) in Physics.Sweep(transform, own, motion))
@@ -147,7 +141,6 @@ namespace UnityEngine
     {
         internal Collision(Collider other) { collider = other; }
         public Collider collider { get; }
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
 

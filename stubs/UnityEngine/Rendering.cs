@@ -14,12 +14,12 @@ namespace UnityEngine
         public Material material
         {
             get => Instances().FirstOrDefault();
-            set { Material[] m = materials; if (m.Length == 0) m = new Material[1]; m[0] = value; materials = m; }
+            set { Material[] m = materials; m[0] = value; materials = m; }
         }
         public Material[] materials
         {
             get => (Material[])Instances().Clone();
-            set { slots = (Material[])(value ?? new Material[0]).Clone(); instances = (Material[])slots.Clone(); }
+            set { slots = (Material[])value.Clone(); instances = (Material[])slots.Clone(); }
         }
         // The unit cube under the transform (scaled, then rotated), as a world axis-aligned box.
         public Bounds bounds
@@ -55,10 +55,10 @@ namespace UnityEngine
         public float startWidth = 1f;
         public float endWidth = 1f;
 
-        public Vector3 GetPosition(int index) => index >= 0 && index < positions.Length ? positions[index] : Vector3.zero;
+        // src uses indices 0 and 1 only.
+        public Vector3 GetPosition(int index) => positions[index];
         public void SetPosition(int index, Vector3 position)
         {
-            if (index < 0 || index >= positions.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds: " + index); return; }
             positions = (Vector3[])positions.Clone();   // a clone may share the array: copy before writing
             positions[index] = position;
         }

@@ -7,7 +7,6 @@ namespace UnityEngine
         internal static bool inFixed;
         public static float timeScale = 1;
         public static float time { get; private set; }
-        public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float realtimeSinceStartup { get; private set; }
         public static float deltaTime => inFixed ? fixedDeltaTime : frameTime * timeScale;
@@ -19,7 +18,7 @@ namespace UnityEngine
         }
         internal static void Reset()
         {
-            inFixed = false; timeScale = 1; time = 0; fixedTime = 0; fixedDeltaTime = 0.02f; realtimeSinceStartup = 0;
+            inFixed = false; timeScale = 1; time = 0; realtimeSinceStartup = 0;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine.UI
         float current;
         // value stays within [minValue, maxValue], also when the limits change.
         public float minValue { get => min; set { min = value; this.value = current; } }
-        public float maxValue { get => max; set { max = value; this.value = current; } }
+        public float maxValue { set { max = value; this.value = current; } }
         public float value { get => current; set => current = value < min ? min : value > max ? max : value; }
     }
 

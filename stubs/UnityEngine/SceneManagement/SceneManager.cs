@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement: a load happens at the end of the frame (see Host).
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
     public struct Scene { public string name { get; internal set; } }
 
     public static class SceneManager
