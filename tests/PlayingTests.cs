@@ -106,13 +106,14 @@ public class PlayingTests
         Assert.NotNull(GameObject.Find("Hit(Clone)"));
     }
 
-    // A6: a bullet hurts a boss and a breakable wall too; aimed up (W) it flies up; missing, it ends at its range.
+    // A6: a bullet hurts a boss and a breakable wall too; aimed up (W) it flies up; missing, it ends at its range;
+    // in a left-hand attack clip it leaves the second muzzle; while interacting Ada doesn't fire.
     [Fact]
     public void BulletHitsBossesAndWallsAimsUpAndEndsAtItsRange()
     {
         BossController boss = null;
         BreakebleWall wall = null;
-        Play(() => { boss = Boss(5); wall = Wall(0, 6); });
+        var player = Play(() => { boss = Boss(5); wall = Wall(0, 6); });
         Press(KeyCode.Q, 3);
 
         Press(KeyCode.F, 15);
@@ -129,6 +130,15 @@ public class PlayingTests
         Assert.True(bullet.transform.position.x < -30);
         Host.Frames(10);
         Assert.True(bullet == null);
+
+        var ada = (AdaController)player.ada;
+        ada.anim.SetCurrentState(1, "AttackLeft90");
+        Press(KeyCode.F);
+        Assert.Equal(ada.bulletPosit2.transform.position, UnityEngine.Object.FindObjectOfType<Bullet>().origin);
+        Host.Frames(60);
+        ada.anim.SetCurrentState(0, "Interact");
+        Press(KeyCode.F);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Bullet>());
     }
 
     // A7: Nature's punches hit what is in the punch box for 5, 5, then 8; a press during a punch queues the next one.

@@ -14,7 +14,6 @@ namespace UnityEngine
         float[] layerWeights = { 1f };
         [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        [NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         [NonSerialized] readonly Dictionary<int, string> states = new Dictionary<int, string>();
 
         /// <summary>Host: the triggers set by SetTrigger and not yet consumed. No state machine runs here, so
@@ -25,8 +24,7 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetInteger(string name, int value) => ints[name] = value;
         public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void SetFloat(string name, float value) { }   // nothing reads floats back
         public void SetTrigger(string name) => Triggers.Add(name);
 
         public int GetLayerIndex(string layerName) => Array.IndexOf(layerNames, layerName);
@@ -40,10 +38,10 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(states.TryGetValue(layerIndex, out string s) ? s : null);
 
         /// <summary>Host: adds a layer (as the controller would have it) and returns its index.</summary>
-        public int AddLayer(string layerName, float weight = 0f)
+        public int AddLayer(string layerName)
         {
             layerNames = layerNames.Append(layerName).ToArray();
-            layerWeights = layerWeights.Append(weight).ToArray();
+            layerWeights = layerWeights.Append(0f).ToArray();
             return layerNames.Length - 1;
         }
         /// <summary>Host: sets the name of the state the layer is in, which GetCurrentAnimatorStateInfo(layer).IsName compares.</summary>
