@@ -122,9 +122,19 @@ public static class Level
     }
 
     /// <summary>A private [SerializeField] set as the scene file sets it.</summary>
-    public static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-            .SetValue(target, value);
+    public static void Set(object target, string field, object value) => Field(target.GetType(), field).SetValue(target, value);
+
+    /// <summary>The field of that name, declared on the type or one of its base types.</summary>
+    public static System.Reflection.FieldInfo Field(System.Type type, string name)
+    {
+        for (System.Type t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return f;
+        }
+        throw new System.MissingFieldException(type.Name, name);
+    }
 
     public static T Add<T>(string name, string tag = null) where T : Component
     {

@@ -38,8 +38,7 @@ public class EnemyTests
         batedor.damageEffect = Effect("Hit");
         batedor.deathEffect = Effect("Blast");
         Level.Set(batedor, "damage", 1f);
-        typeof(EnemyController).GetField("cdDestroy", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .SetValue(batedor, 1f);
+        Level.Set(batedor, "cdDestroy", 1f);
         return batedor;
     }
 

@@ -37,18 +37,7 @@ public static class Scene
     }
 
     public static T Get<T>(object target, string field) =>
-        (T)Field(target.GetType(), field).GetValue(target);
-
-    static System.Reflection.FieldInfo Field(System.Type type, string name)
-    {
-        for (System.Type t = type; t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
-                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new System.MissingFieldException(type.Name, name);
-    }
+        (T)global::Level.Field(target.GetType(), field).GetValue(target);
 }
 
 /// <summary>Reads the commands InputManager gives, frame by frame, as GameManager does.</summary>
