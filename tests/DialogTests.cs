@@ -78,7 +78,7 @@ public class DialogTests
         Dialog(false);
         var player = Play();
         Walk(KeyCode.D, 40);
-        Assert.True(player.nature.transform.position.x > 3);
+        Assert.True(player.ada.transform.position.x > 3);
         Assert.False(manager.dialogActive);
         Assert.Equal(1, player.state);
 

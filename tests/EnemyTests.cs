@@ -65,7 +65,7 @@ public class EnemyTests
         Assert.Superset(new HashSet<EnemyBatedor.States> { EnemyBatedor.States.FOLLOW, EnemyBatedor.States.PREATTACK, EnemyBatedor.States.ATTACK }, seen);
         Assert.True(batedor.transform.position.x < 3);
         Host.Frames(10);
-        Assert.True(player.nature.transform.position.x < -1);
+        Assert.True(player.ada.transform.position.x < -1);
 
         float x = batedor.transform.position.x;
         batedor.TakeDamage(8, -1, 5, Vector3.right);
@@ -86,8 +86,7 @@ public class EnemyTests
     [Fact]
     public void BatedorJumpsTowardHeroOnHigherGround()
     {
-        var player = Scene.Level();
-        Host.Press(KeyCode.Q);
+        var player = Scene.Level(nature: false);
         var platform = new GameObject("Platform") { tag = "Plataform" };
         platform.transform.position = new Vector3(0, 1, 0);
         platform.AddComponent<BoxCollider>().size = new Vector3(8, 2, 4);
@@ -157,7 +156,6 @@ public class EnemyTests
         notification.textUp = Level.Child(notification.gameObject, "Up").AddComponent<Text>();
         notification.textDown = Level.Child(notification.gameObject, "Down").AddComponent<Text>();
         Host.Frames(30);
-        Host.Press(KeyCode.Q); // Ada, the first hero tagged "Player": the boss's target
         Host.Frames(30);
         Assert.Equal(20, go.transform.position.x, 1);
         Assert.Null(boss.newUnitFrame);

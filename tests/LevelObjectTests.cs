@@ -72,7 +72,7 @@ public class LevelObjectTests
         platform.gameObject.AddComponent<ElevatorFloor>();
         System.Console.SetError(System.IO.TextWriter.Null);
         Host.Frames(30);
-        var hero = Object.FindObjectOfType<PlayerManager>().nature;
+        var hero = Object.FindObjectOfType<PlayerManager>().ada;
 
         Host.Press(KeyCode.E);
         Host.Frame();
@@ -448,7 +448,7 @@ public class LevelObjectTests
     [Fact]
     public void LauncherThrowsTheBallAtTheHeroAndPutsItBack()
     {
-        Scene.Level();
+        Scene.Level(nature: false);
         var ball = new GameObject("Ball");
         ball.transform.position = new Vector3(8, 0.5f, 0);
         ball.AddComponent<SphereCollider>();
@@ -463,7 +463,7 @@ public class LevelObjectTests
         float top = 0;
         for (int i = 0; i < 100; i++) { Host.Frame(); top = Mathf.Max(top, Y(ball.transform)); }
         Assert.InRange(top, 2, 2.5f);
-        Assert.Equal(new Vector3(1, 0.5f, 0), ball.transform.position);
+        Assert.True(ball.transform.position == new Vector3(1, 0.5f, 0));
         Host.Press(KeyCode.L);
         Host.Frame();
         Assert.Equal(new Vector3(8, 0.5f, 0), ball.transform.position);

@@ -3,20 +3,26 @@ using Xunit;
 
 public class LevelTests
 {
-    // A2: the level adds player 1 by itself; Ada and Nature appear at the spawner, Nature active, the camera on her.
+    // A2: the level adds player 1 by itself; Ada and Nature appear at the spawner, Ada active, the camera on her.
     [Fact]
-    public void LevelSpawnsBothHeroesWithNatureActive()
+    public void LevelSpawnsBothHeroesWithAdaActive()
     {
-        var player = Scene.Level();
+        var player = Scene.Level(nature: false);
         var manager = Object.FindObjectOfType<GameManager>();
 
-        Assert.Equal(1, player.charActive);
-        Assert.Equal(0, player.nature.transform.position.x, 2);
+        Assert.Equal(0, player.charActive);
         Assert.Equal(0, player.ada.transform.position.x, 2);
-        Assert.Equal(0, player.nature.transform.position.y, 1);
-        Assert.True(player.nature.enabled);
-        Assert.False(player.ada.enabled);
-        Assert.Same(player.nature.transform, Object.FindObjectOfType<CameraController>().target);
+        Assert.Equal(0, player.nature.transform.position.x, 2);
+        Assert.Equal(0, player.ada.transform.position.y, 1);
+        Assert.True(player.ada.enabled);
+        var nature = player.nature.gameObject;
+        Assert.False(player.nature.enabled);
+        Assert.False(nature.GetComponent<Collider>().enabled);
+        Assert.False(nature.GetComponent<Animator>().enabled);
+        Assert.False(nature.GetComponent<PlaneItem>().enabled);
+        Assert.False(player.nature.coordinates.coordinatesLabel.GetComponent<UnityEngine.UI.Text>().enabled);
+        Assert.All(nature.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
+        Assert.Same(player.ada.transform, Object.FindObjectOfType<CameraController>().target);
 
         // The level loaded again brings its own GameManager, which gives way to the one kept from before.
         UnityEngine.SceneManagement.SceneManager.LoadScene(Level.Scene);

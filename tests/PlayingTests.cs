@@ -8,15 +8,11 @@ using Xunit;
 public class PlayingTests
 {
     /// <summary>The example's level plus the test's objects, which are built again whenever the game reloads it.</summary>
-    static PlayerManager Play(Action objects)
+    static PlayerManager Play(Action objects, bool nature = true) => Scene.Level(() =>
     {
-        Level.Start();
         Host.Scenes[Level.Scene] = () => { Level.Build(); objects(); };
         objects();
-        Console.SetError(System.IO.TextWriter.Null);
-        Host.Frames(30);
-        return UnityEngine.Object.FindObjectOfType<PlayerManager>();
-    }
+    }, nature);
 
     /// <summary>Holds the key until the hero passes x, or is gone with the level it was in.</summary>
     static void Walk(PlayerManager p, KeyCode key, float x)
@@ -92,8 +88,7 @@ public class PlayingTests
     public void AdaBulletDamagesTheEnemyItTouchesAndIsRemoved()
     {
         EnemyController enemy = null;
-        Play(() => enemy = Enemy(6));
-        Press(KeyCode.Q, 3);
+        Play(() => enemy = Enemy(6), false);
 
         Press(KeyCode.F);
         var bullet = UnityEngine.Object.FindObjectOfType<Bullet>();
@@ -113,8 +108,7 @@ public class PlayingTests
     {
         BossController boss = null;
         BreakebleWall wall = null;
-        var player = Play(() => { boss = Boss(5); wall = Wall(0, 6); });
-        Press(KeyCode.Q, 3);
+        var player = Play(() => { boss = Boss(5); wall = Wall(0, 6); }, false);
 
         Press(KeyCode.F, 15);
         Assert.Equal(999f, boss.HP);
@@ -171,8 +165,7 @@ public class PlayingTests
     [Fact]
     public void AdaDashesAndNatureShieldsTheFacedSide()
     {
-        var player = Play(() => { });
-        Press(KeyCode.Q, 30);
+        var player = Play(() => { }, false);
         var ada = player.ada;
         Host.Hold(KeyCode.D);
         Host.Frames(5);
@@ -335,8 +328,7 @@ public class PlayingTests
             note = new GameObject("Notification").AddComponent<Notification>();
             note.textUp = new GameObject("Up").AddComponent<Text>();
             note.textDown = new GameObject("Down").AddComponent<Text>();
-        });
-        Press(KeyCode.Q, 30);
+        }, false);
         var ada = player.ada;
         ada.character.isSkill2 = ada.character.weaponState = false; // locked, as before the unlocks
         Walk(player, KeyCode.D, 3.5f);

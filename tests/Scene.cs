@@ -14,13 +14,18 @@ public static class Scene
     }
 
     /// <summary>The example's level, with what `build` adds to its scene, run until the heroes have spawned
-    /// and landed (Nature active).</summary>
-    public static PlayerManager Level(System.Action build = null)
+    /// and landed with Ada active; then, unless `nature` is false, Q switches to Nature as a player would.</summary>
+    public static PlayerManager Level(System.Action build = null, bool nature = true)
     {
         global::Level.Start();
         build?.Invoke();
         System.Console.SetError(System.IO.TextWriter.Null);
         Host.Frames(30);
+        if (nature)
+        {
+            Host.Press(KeyCode.Q);
+            Host.Frames(3);
+        }
         return Object.FindObjectOfType<PlayerManager>();
     }
 

@@ -181,7 +181,7 @@ public class PlayerManager : MonoBehaviour
         ada = adaChar.GetComponent<AdaController>();
         nature = natureChar.GetComponent<NatureController>();
 
-        charActive = 0;
+        charActive = 1;
         SwitchChar();
         nature.manager = this;
         ada.manager = this;
