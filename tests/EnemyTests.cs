@@ -82,15 +82,15 @@ public class EnemyTests
         Assert.Equal(1, Count("Blast(Clone)"));
     }
 
-    // F1: with Ada on a platform above it, the batedor jumps toward her higher ground.
+    // F1: with Nature on a platform above it, the batedor jumps toward her higher ground.
     [Fact]
     public void BatedorJumpsTowardHeroOnHigherGround()
     {
-        var player = Scene.Level(nature: false);
+        var player = Scene.Level();
         var platform = new GameObject("Platform") { tag = "Plataform" };
         platform.transform.position = new Vector3(0, 1, 0);
         platform.AddComponent<BoxCollider>().size = new Vector3(8, 2, 4);
-        player.ada.transform.position = new Vector3(0, 2.5f, 0);
+        player.nature.transform.position = new Vector3(0, 2.5f, 0);
         Host.Frames(30);
         var batedor = Batedor(12);
         var seen = new HashSet<EnemyBatedor.States>();

@@ -470,7 +470,8 @@ public class LevelObjectTests
         Assert.Equal(Vector3.zero, body.velocity);
     }
 
-    // E9: the laser finds the Player-tagged path-moving body, sweeps its beam to it and locks; the turret turns toward the beam's end.
+    // E9: the laser finds the Player-tagged path-moving body, sweeps its beam to it and locks; the turret turns toward
+    // the beam's end, here pointing back toward the world origin.
     [Fact]
     public void LaserTurretTracksThePathMovingBody()
     {
@@ -480,7 +481,7 @@ public class LevelObjectTests
         body.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         body.AddComponent<PathMovement>();
         var turret = new GameObject("Turret");
-        turret.transform.position = new Vector3(5, 1, 0);
+        turret.transform.position = new Vector3(25, 1, 0);
         var laser = Level.Child(turret, "Laser");
         var line = laser.AddComponent<LineRenderer>();
         var beam = laser.AddComponent<Laser>();
@@ -489,7 +490,7 @@ public class LevelObjectTests
         Assert.Same(body.transform, beam.target);
         Assert.True(Scene.Get<bool>(beam, "locked"));
         Assert.True(line.enabled);
-        Assert.True(line.GetPosition(1) == new Vector3(14.5f, 1.95f, 0));
+        Assert.True(line.GetPosition(1) == new Vector3(15.5f, 1.95f, 0));
         Assert.True(turret.transform.forward == (line.GetPosition(1) - line.GetPosition(0)).normalized);
     }
 }

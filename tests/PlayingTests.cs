@@ -243,6 +243,24 @@ public class PlayingTests
         Assert.Equal(Level.Scene, SceneManager.GetActiveScene().name);
     }
 
+    // A10: after an attack area's hit, a second area hurts the hero only once her knockback time has passed.
+    [Fact]
+    public void AttackAreasHurtAgainOnlyAfterTheKnockbackTime()
+    {
+        var player = Play(() => { Box("Thorns", "EnemyAttack", 3, true); Box("Spikes", "EnemyAttack", 6, true); });
+        var hero = player.nature.transform;
+        hero.position = new Vector3(3, 0, 0);
+        Host.Frames(2);
+        Assert.Equal(5, player.health);
+        hero.position = new Vector3(6, 0, 0);
+        Host.Frames(2);
+        Assert.Equal(5, player.health);
+        Host.Seconds(0.4f);
+        hero.position = new Vector3(6, 0, 0);
+        Host.Frames(2);
+        Assert.Equal(4, player.health);
+    }
+
     // A11: touching a checkpoint records its place and plays its animation; a linear one only records going forward.
     [Fact]
     public void CheckpointsRecordLinearOnesOnlyForward()

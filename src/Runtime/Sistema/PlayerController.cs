@@ -121,6 +121,11 @@ public class PlayerController : PhysicsObject
     }
     protected virtual void KnockBackWithForece()
     {
+        knockbackTime -= Time.deltaTime;
+        if (knockbackTime <= 0)
+        {
+            isKnockback = false;
+        }
         if (knockbackForce.magnitude - 0.5f <= 0)
         {
 

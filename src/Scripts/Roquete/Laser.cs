@@ -142,7 +142,7 @@ public class Laser : MonoBehaviour
     public Vector3 GetAngle()
     {
         // rotaciona o personagem em x gruas em direção ao y com base no personagem
-        return Vector3.RotateTowards(transform.position, endPos-transform.position, 1f, 0f);
+        return Vector3.RotateTowards(transform.forward, endPos-transform.position, 1f, 0f);
     }
 
     // Busca o angulo de rotação do transform de acordo com o personagem

@@ -91,6 +91,8 @@ public class NatureController : PlayerController
     }
     protected override void FixedUpdate()
     {
+        WhereImStepping();
+
         glideTimePast -= Time.deltaTime;
 
         if(glideTimePast < 0)
