@@ -2,6 +2,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Video;
 
 public static class Level
 {
@@ -21,10 +22,7 @@ public static class Level
     /// <summary>The level scene: rebuilt by the host each time the game loads it again.</summary>
     public static void Build()
     {
-        if (!assets) BuildPrefabs();
-
-        var manager = Add<GameManager>("GameManager", "GameManager");
-        manager.playerPrefab = playerPrefab;
+        Manager();
 
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.transform.position = new Vector3(0, 3, -15);
@@ -46,9 +44,22 @@ public static class Level
         Child(canvas, "Coletables", "Coletables").AddComponent<TextMeshProUGUI>();
         Child(canvas, "Icn_Ada", "Icn_Ada");
         Child(canvas, "Icn_B316", "Icn_B316");
-        Add<UIManager>("UIManager");
 
         Add<SceneInfo>("SceneInfo").sceneType = 1;
+    }
+
+    /// <summary>The GameManager prefab, which the menu and the level both hold: the UIManager rides on it, with the
+    /// Libras panel as its child, so both are kept across loads with it.</summary>
+    public static GameManager Manager()
+    {
+        if (!assets) BuildPrefabs();
+        var manager = Add<GameManager>("GameManager", "GameManager");
+        manager.playerPrefab = playerPrefab;
+        manager.gameObject.AddComponent<UIManager>();
+        var panel = Child(manager.gameObject, "LibrasPanel", "LibrasPanel");
+        panel.AddComponent<VideoPlayer>();
+        panel.AddComponent<StreamVideo>().image = panel.AddComponent<RawImage>();
+        return manager;
     }
 
     static void BuildPrefabs()

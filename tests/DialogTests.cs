@@ -23,7 +23,6 @@ public class DialogTests
     /// <summary>The dialog box and its trigger (x 3 to 7), with two characters' lines, added to the level.</summary>
     static void Dialog(bool repeat)
     {
-        Level.Start();
         System.Console.SetError(System.IO.TextWriter.Null);
         var canvas = new GameObject("DialogCanvas");
         manager = canvas.AddComponent<DialogManager>();
@@ -75,6 +74,7 @@ public class DialogTests
     [Fact]
     public void DialogShowsPhrasesInOrderAndCloses()
     {
+        Level.Start();
         Dialog(false);
         var player = Play();
         Walk(KeyCode.D, 40);
@@ -103,6 +103,7 @@ public class DialogTests
     [Fact]
     public void RepeatingDialogRestarts()
     {
+        Level.Start();
         Dialog(true);
         var player = Play();
         Walk(KeyCode.D, 40);
@@ -123,28 +124,39 @@ public class DialogTests
         Assert.Equal(0, Time.timeScale);
     }
 
-    // C2: with Libras on, entering the dialog's trigger shows the Libras panel and plays the first clip;
-    // Return plays the next; the panel hides when the dialog closes.
-    [Fact]
-    public void LibrasVideosPlayWithTheDialog()
+    /// <summary>The main menu, holding the GameManager prefab: Libras pressed On there (or left Off), then Play loads
+    /// the level, where the dialog's trigger has its Libras videos. Returns the Libras panel.</summary>
+    static GameObject FromTheMenu(bool libras)
     {
-        Dialog(false);
-        var panel = new GameObject("LibrasPanel") { tag = "LibrasPanel" };
-        var screen = Level.Child(panel, "Video");
-        var player = screen.AddComponent<VideoPlayer>();
-        var stream = screen.AddComponent<StreamVideo>();
-        stream.image = screen.AddComponent<RawImage>();
-        var videos = initializer.gameObject.AddComponent<VideoManager>();
-        videos.videoClip = new[] { new VideoClip { name = "ola" }, new VideoClip { name = "tudo-bem" } };
+        MenuTests.Menu();
+        Host.Scenes[Level.Scene] = () =>
+        {
+            Level.Build();
+            Dialog(false);
+            var videos = initializer.gameObject.AddComponent<VideoManager>();
+            videos.videoClip = new[] { new VideoClip { name = "ola" }, new VideoClip { name = "tudo-bem" } };
+        };
+        if (libras) MenuTests.Click(MenuTests.main[2]);
+        MenuTests.Click(MenuTests.main[0]);
         Play();
-        Object.FindObjectOfType<UIManager>().showLibras = true;
+        return GameObject.FindGameObjectWithTag("GameManager").transform.GetChild(0).gameObject;
+    }
+
+    // C2: Libras turned on with the main menu's button lasts into the level on the kept GameManager: entering the
+    // dialog's trigger shows the Libras panel and plays the first clip; Return plays the next; the panel hides
+    // when the dialog closes.
+    [Fact]
+    public void LibrasChosenInTheMenuPlaysWithTheLevelsDialog()
+    {
+        var panel = FromTheMenu(true);
+        var player = panel.GetComponent<VideoPlayer>();
         Assert.False(panel.activeSelf);
 
         Walk(KeyCode.D, 40);
         Assert.True(panel.activeSelf);
         Assert.Equal("ola", player.clip.name);
         Assert.True(player.isPlaying);
-        Assert.Equal("ola", stream.image.texture.name);
+        Assert.Equal("ola", panel.GetComponent<RawImage>().texture.name);
 
         Host.Seconds(1);
         Return();
@@ -153,5 +165,17 @@ public class DialogTests
         Return();
         Return();
         Assert.False(panel.activeSelf);
+    }
+
+    // C2: with Libras left off in the menu, the dialog shows no panel and plays nothing.
+    [Fact]
+    public void LibrasLeftOffShowsNoPanel()
+    {
+        var panel = FromTheMenu(false);
+        Walk(KeyCode.D, 40);
+        Host.Seconds(1);
+        Assert.True(manager.dialogActive);
+        Assert.False(panel.activeSelf);
+        Assert.Null(panel.GetComponent<VideoPlayer>().clip);
     }
 }

@@ -127,7 +127,7 @@ public class EnemyTests
     }
 
     // F3: the wood boss waits until the hero passes its BossTrigger, then walks the player path to her, pre-attacks
-    // and attacks; its life bar appears and slides down to its life; at no life it shows "Você ganhou!" and loads "EndScreen".
+    // and attacks, hurting her in its area; its life bar appears and slides down to its life; at no life it shows "Você ganhou!" and loads "EndScreen".
     [Fact]
     public void WoodBossEngagesWalksAttacksAndIsBeaten()
     {
@@ -155,8 +155,7 @@ public class EnemyTests
         var notification = new GameObject("Notification").AddComponent<Notification>();
         notification.textUp = Level.Child(notification.gameObject, "Up").AddComponent<Text>();
         notification.textDown = Level.Child(notification.gameObject, "Down").AddComponent<Text>();
-        Host.Frames(30);
-        Host.Frames(30);
+        Host.Frames(60);
         Assert.Equal(20, go.transform.position.x, 1);
         Assert.Null(boss.newUnitFrame);
 
@@ -173,6 +172,12 @@ public class EnemyTests
         Assert.InRange(go.transform.position.x - hero, 3, 6.5f);
         Assert.Equal(BossWood.States.ATTACK, boss.currentState);
         Assert.True(animator.GetBool("attack"));
+        Host.Hold(KeyCode.D);                 // into its attack area
+        Host.Frames(40);
+        Host.Release(KeyCode.D);
+        // Host's part: the attack clip's event calls Attack.
+        typeof(BossWood).GetMethod("Attack", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(boss, null);
+        Assert.Equal(5, Object.FindObjectOfType<PlayerManager>().health);
 
         boss.Damage(10f);
         Host.Seconds(0.5f);

@@ -3,6 +3,18 @@ using Xunit;
 
 public class LevelTests
 {
+    /// <summary>Nature's controller, collider, animator, PlaneItem, coordinates label and renderers are off.</summary>
+    static void NatureIsSwitchedOff(PlayerManager player)
+    {
+        var nature = player.nature.gameObject;
+        Assert.False(player.nature.enabled);
+        Assert.False(nature.GetComponent<Collider>().enabled);
+        Assert.False(nature.GetComponent<Animator>().enabled);
+        Assert.False(nature.GetComponent<PlaneItem>().enabled);
+        Assert.False(player.nature.coordinates.coordinatesLabel.GetComponent<UnityEngine.UI.Text>().enabled);
+        Assert.All(nature.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
+    }
+
     // A2: the level adds player 1 by itself; Ada and Nature appear at the spawner, Ada active, the camera on her.
     [Fact]
     public void LevelSpawnsBothHeroesWithAdaActive()
@@ -15,13 +27,7 @@ public class LevelTests
         Assert.Equal(0, player.nature.transform.position.x, 2);
         Assert.Equal(0, player.ada.transform.position.y, 1);
         Assert.True(player.ada.enabled);
-        var nature = player.nature.gameObject;
-        Assert.False(player.nature.enabled);
-        Assert.False(nature.GetComponent<Collider>().enabled);
-        Assert.False(nature.GetComponent<Animator>().enabled);
-        Assert.False(nature.GetComponent<PlaneItem>().enabled);
-        Assert.False(player.nature.coordinates.coordinatesLabel.GetComponent<UnityEngine.UI.Text>().enabled);
-        Assert.All(nature.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
+        NatureIsSwitchedOff(player);
         Assert.Same(player.ada.transform, Object.FindObjectOfType<CameraController>().target);
 
         // The level loaded again brings its own GameManager, which gives way to the one kept from before.
@@ -100,13 +106,7 @@ public class LevelTests
         Assert.Equal(0, player.charActive);
         Assert.Equal(player.nature.transform.position.x, player.ada.transform.position.x, 3);
         Assert.Same(player.ada.transform, Object.FindObjectOfType<CameraController>().target);
-        var nature = player.nature.gameObject;
-        Assert.False(player.nature.enabled);
-        Assert.False(nature.GetComponent<Collider>().enabled);
-        Assert.False(nature.GetComponent<Animator>().enabled);
-        Assert.False(nature.GetComponent<PlaneItem>().enabled);
-        Assert.False(player.nature.coordinates.coordinatesLabel.GetComponent<UnityEngine.UI.Text>().enabled);
-        Assert.All(nature.GetComponentsInChildren<Renderer>(), r => Assert.False(r.enabled));
+        NatureIsSwitchedOff(player);
         Assert.True(player.ada.enabled && player.ada.GetComponent<Collider>().enabled);
     }
 

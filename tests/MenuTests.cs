@@ -9,16 +9,17 @@ using Xunit;
 public class MenuTests
 {
     static MenuManagerOld menu;
-    static MenuButtonOld[] main, settings, credits, instructions;
+    internal static MenuButtonOld[] main;
+    static MenuButtonOld[] settings, credits, instructions;
 
-    /// <summary>The main menu scene: the manager, a UIManager and four tagged canvases of buttons.</summary>
-    static void Menu()
+    /// <summary>The main menu scene: the manager, the GameManager prefab (with the UIManager) and four tagged canvases of buttons.</summary>
+    internal static void Menu()
     {
         Scene.Empty("MainMenu");
         var manager = new GameObject("MenuManager");
         manager.AddComponent<AudioSource>();
         menu = manager.AddComponent<MenuManagerOld>();
-        new GameObject("UIManager").AddComponent<UIManager>();
+        Level.Manager();
         main = Canvas("MenuCanvas1", "Jogar", "Configurações", "Libras: Off", "Créditos", "Instruções", "Sair");
         main[0].GetComponent<UILoadScene>().m_Scene = "Level";
         settings = Canvas("MenuCanvas2", "Fase1", "Fase2", "Fase3", "Fase4", "Fase5", "Fase6", "Fase7", "Fase8", "Voltar");
@@ -72,7 +73,7 @@ public class MenuTests
     }
 
     /// <summary>Host's part: the mouse enters the button and goes down on it.</summary>
-    static void Click(MenuButtonOld button)
+    internal static void Click(MenuButtonOld button)
     {
         button.OnPointerEnter(new PointerEventData());
         button.OnPointerDown(new PointerEventData());
