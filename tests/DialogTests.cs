@@ -23,7 +23,6 @@ public class DialogTests
     /// <summary>The dialog box and its trigger (x 3 to 7), with two characters' lines, added to the level.</summary>
     static void Dialog(bool repeat)
     {
-        System.Console.SetError(System.IO.TextWriter.Null);
         var canvas = new GameObject("DialogCanvas");
         manager = canvas.AddComponent<DialogManager>();
         manager.repeat = repeat;
@@ -44,13 +43,6 @@ public class DialogTests
         initializer.manager = manager;
         initializer.cdToAtive = 1;
         Level.Set(initializer, "dialog", new[] { Line("Pharos", "Olá!", "Tudo bem?"), Line("B316", "Vamos.") });
-    }
-
-    /// <summary>The level with the dialog runs until the heroes have landed.</summary>
-    static PlayerManager Play()
-    {
-        Host.Frames(30);
-        return Object.FindObjectOfType<PlayerManager>();
     }
 
     static void Walk(KeyCode key, int frames)
@@ -74,11 +66,9 @@ public class DialogTests
     [Fact]
     public void DialogShowsPhrasesInOrderAndCloses()
     {
-        Level.Start();
-        Dialog(false);
-        var player = Play();
+        var player = Scene.Level(() => Dialog(false));
         Walk(KeyCode.D, 40);
-        Assert.True(player.ada.transform.position.x > 3);
+        Assert.True(player.nature.transform.position.x > 3);
         Assert.False(manager.dialogActive);
         Assert.Equal(1, player.state);
 
@@ -103,9 +93,7 @@ public class DialogTests
     [Fact]
     public void RepeatingDialogRestarts()
     {
-        Level.Start();
-        Dialog(true);
-        var player = Play();
+        var player = Scene.Level(() => Dialog(true));
         Walk(KeyCode.D, 40);
         Host.Seconds(1);
         Return();
@@ -138,7 +126,7 @@ public class DialogTests
         };
         if (libras) MenuTests.Click(MenuTests.main[2]);
         MenuTests.Click(MenuTests.main[0]);
-        Play();
+        Host.Frames(30);                      // the heroes land
         return GameObject.FindGameObjectWithTag("GameManager").transform.GetChild(0).gameObject;
     }
 
