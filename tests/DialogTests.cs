@@ -112,6 +112,32 @@ public class DialogTests
         Assert.Equal(0, Time.timeScale);
     }
 
+    // C1: a dialog whose scene starts with no UIManager adds one and still closes; once its manager is gone, a
+    // repeating initializer or an AccessibleDialog with no manager starts nothing and play goes on.
+    [Fact]
+    public void DialogRunsWithoutUIManagerAndStartsNothingWithoutItsManager()
+    {
+        var player = Scene.Level();
+        Object.Destroy(Object.FindObjectOfType<UIManager>());
+        Host.Frame();
+        Dialog(false);
+        initializer.gameObject.AddComponent<AccessibleDialog>();
+        Walk(KeyCode.D, 40);
+        Host.Seconds(1);
+        Return();
+        Return();
+        Return();
+        Assert.False(manager);
+        Assert.True(Object.FindObjectOfType<UIManager>());
+
+        initializer.repeat = true;
+        Walk(KeyCode.A, 40);
+        Walk(KeyCode.D, 40);
+        Host.Seconds(1);
+        Assert.True(initializer);
+        Assert.Equal((1, 1f), (player.state, Time.timeScale));
+    }
+
     /// <summary>The main menu, holding the GameManager prefab: Libras pressed On there (or left Off), then Play loads
     /// the level, where the dialog's trigger has its Libras videos. Returns the Libras panel.</summary>
     static GameObject FromTheMenu(bool libras)

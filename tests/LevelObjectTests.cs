@@ -207,7 +207,8 @@ public class LevelObjectTests
         Assert.InRange(X(hero), 3, 4);
     }
 
-    // E3: a telepad sends the hero to its paired pad (same ID, other type) after its delay.
+    // E3: a telepad sends the hero to its paired pad (same ID, other type) after its delay; the pair sends her
+    // back only once she has stepped off it and on again.
     [Fact]
     public void TelePadSendsTheHeroToItsPairAfterItsDelay()
     {
@@ -223,6 +224,12 @@ public class LevelObjectTests
         Assert.Equal(0f, X(hero), 2);
         Host.Seconds(0.2f);
         Assert.Equal(new Vector3(-8, 0, 0), hero.transform.position);
+        Host.Seconds(0.6f);
+        Assert.Equal(new Vector3(-8, 0, 0), hero.transform.position);
+        Walk(KeyCode.A, 25);
+        Walk(KeyCode.D, 25);
+        Host.Seconds(0.6f);
+        Assert.Equal(0f, X(hero), 2);
     }
 
     // E4: a camera trigger holds the camera on its fixed view while the hero is inside.

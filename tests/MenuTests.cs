@@ -12,13 +12,17 @@ public class MenuTests
     internal static MenuButtonOld[] main;
     static MenuButtonOld[] settings, credits, instructions;
 
-    /// <summary>The main menu scene: the manager, the GameManager prefab (with the UIManager) and four tagged canvases of buttons.</summary>
-    internal static void Menu()
+    /// <summary>The main menu scene: the manager (with its AudioSource; unless left out, when the first button makes
+    /// one), the GameManager prefab (with the UIManager) and four tagged canvases of buttons.</summary>
+    internal static void Menu(bool manager = true)
     {
         Scene.Empty("MainMenu");
-        var manager = new GameObject("MenuManager");
-        manager.AddComponent<AudioSource>();
-        menu = manager.AddComponent<MenuManagerOld>();
+        if (manager)
+        {
+            var go = new GameObject("MenuManager");
+            go.AddComponent<AudioSource>();
+            go.AddComponent<MenuManagerOld>();
+        }
         Level.Manager();
         main = Canvas("MenuCanvas1", "Jogar", "Configurações", "Libras: Off", "Créditos", "Instruções", "Sair");
         main[0].GetComponent<UILoadScene>().m_Scene = "Level";
@@ -26,6 +30,7 @@ public class MenuTests
         credits = Canvas("MenuCanvas3", "Voltar", "Site", "Sair");
         instructions = Canvas("MenuCanvas4", "Voltar", "Site", "Sair");
         Host.Frames(2);
+        menu = Object.FindObjectOfType<MenuManagerOld>();
     }
 
     static MenuButtonOld[] Canvas(string tag, params string[] labels)
@@ -161,6 +166,21 @@ public class MenuTests
         Click(main[1]);
         Click(settings[2]);
         Assert.Equal("Fase3", SceneManager.GetActiveScene().name);
+    }
+
+    // B2: a menu whose manager a button made (no AudioSource) still presses its buttons, by mouse or Submit,
+    // silently; the pressed clip's sound event plays nothing.
+    [Fact]
+    public void ManagerMadeByAButtonPressesSilently()
+    {
+        Menu(false);
+        Assert.Null(menu.audioSource);
+        Click(main[1]);
+        main[1].GetComponent<MenuAnimatorFunctionsOld>().PlaySound(new AudioClip());
+        Assert.True(settings[0].gameObject.activeInHierarchy);
+        Axis("Vertical", 1);
+        Submit();
+        Assert.True(main[0].gameObject.activeInHierarchy);
     }
 
     // B3: the Vertical axis moves the controller's index with wrap-around, one step per push.

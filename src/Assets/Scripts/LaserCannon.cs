@@ -117,7 +117,7 @@ public class LaserCannon:MonoBehaviour
     {
         ShootFlag = false;
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, targetRay.normalized, out hit, 30, -5, QueryTriggerInteraction.Ignore))
+        if (Physics.Raycast(transform.position, targetRay.normalized, out hit, reach, -5, QueryTriggerInteraction.Ignore))
         {
             if (hit.collider.gameObject.tag == "Player")
             {

@@ -40,8 +40,9 @@ public class TelePad : MonoBehaviour
         {
             isActive = true;
             target.isActive = false;
+            target.activationTimePast = float.PositiveInfinity; // the pad the player arrives on waits for them to step off
             player.transform.position = target.transform.position;
-            target.Restart();
+            Restart();
         }
 	}
 

@@ -32,8 +32,6 @@ public class StreamVideo : MonoBehaviour
             yield return StartCoroutine(
                       WaitForRealSeconds(1.0f)
                   );
-
-            break;
         }
 
         //  Sets the first frame of the video as the RawImage of the canvas screen

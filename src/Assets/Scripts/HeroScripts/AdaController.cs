@@ -106,6 +106,7 @@ public class AdaController : PlayerController
             Vector3 velocity = body.velocity;
 
             velocity.Set(body.velocity.x, 0, body.velocity.z);
+            body.velocity = velocity;
 
             onDash = true;
         }
@@ -131,6 +132,7 @@ public class AdaController : PlayerController
                 {
                     Vector3 velocity = body.velocity;
                     velocity.Set(body.velocity.x, 0, body.velocity.z);
+                    body.velocity = velocity;
                 }
             }
         }

@@ -145,6 +145,7 @@ public class NatureController : PlayerController
                 {
                     Vector3 velocity = body.velocity;
                     velocity.Set(body.velocity.x, 0, body.velocity.z);
+                    body.velocity = velocity;
                 }
             }
         }

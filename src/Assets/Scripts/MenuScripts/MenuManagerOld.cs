@@ -134,7 +134,9 @@ public class MenuManagerOld : MonoBehaviour
 
 	public void Submit(){
 		submited = true;
-		audioSource.PlayOneShot(clickedSound);
+		if(audioSource != null){
+			audioSource.PlayOneShot(clickedSound);
+		}
 	}
 
     public enum State

@@ -30,7 +30,6 @@ public class AccessibleDialog : MonoBehaviour
 		if (manager == null)
 		{
 			Debug.LogError("!!");
-			manager.Restart();
 			return;
 		}
 

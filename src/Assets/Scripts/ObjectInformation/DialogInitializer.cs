@@ -25,7 +25,7 @@ public class DialogInitializer : MonoBehaviour
 
 		if (!FindObjectOfType<UIManager>())
 		{
-			FindObjectOfType<GameManager>().gameObject.AddComponent<UIManager>();
+			uiManager = FindObjectOfType<GameManager>().gameObject.AddComponent<UIManager>();
 		}
 		else
 		{
@@ -45,11 +45,8 @@ public class DialogInitializer : MonoBehaviour
 			if (!repeat)
 			{
 				Destroy(gameObject);
-				return;
 			}
-
-			manager.repeat = true;
-			manager.Restart();
+			return;
 		}
 
 		GM.GetComponent<GameManager>().ChangeState(0);

@@ -34,7 +34,7 @@ public class DialogManager : MonoBehaviour
 	{
 		if (!FindObjectOfType<UIManager>())
 		{
-			FindObjectOfType<GameManager>().gameObject.AddComponent<UIManager>();
+			uiManager = FindObjectOfType<GameManager>().gameObject.AddComponent<UIManager>();
 		}
 		else
 		{

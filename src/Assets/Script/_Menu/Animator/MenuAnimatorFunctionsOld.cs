@@ -19,7 +19,10 @@ public class MenuAnimatorFunctionsOld : MonoBehaviour
     {
         if (!disableOnce)
         {
-            menuManager.audioSource.PlayOneShot(sound);
+            if (menuManager.audioSource != null)
+            {
+                menuManager.audioSource.PlayOneShot(sound);
+            }
         }
         else
         {
