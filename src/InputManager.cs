@@ -14,8 +14,6 @@ public class InputManager
 
     public void InitDefault()
     {
-        PlayerPrefs.DeleteAll();
-
         if (!PlayerPrefs.HasKey("Def_Keys"))
         {
             PlayerPrefs.SetInt("Def_Keys", 1);
@@ -153,132 +151,132 @@ public class InputManager
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_fire1"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_fire1", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy2_fire1", (int)KeyCode.Joystick2Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_fire2"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_fire2", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy2_fire2", (int)KeyCode.Joystick2Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_skill1"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_skill1", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_skill1", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_skill2"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_skill2", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_skill2", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_skill3"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_skill3", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_skill3", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_characterForward"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_characterForward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_characterForward", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_characterBackward"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_characterBackward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_characterBackward", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_interact"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_interact", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_interact", (int)KeyCode.Joystick2Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy2_jump"))
             {
-                PlayerPrefs.SetInt("Def_Joy2_jump", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy2_jump", (int)KeyCode.Joystick2Button2);
             }
 
             //joystick 3
             if (!PlayerPrefs.HasKey("Def_Joy3_start"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_start", (int)KeyCode.Joystick2Button7);
+                PlayerPrefs.SetInt("Def_Joy3_start", (int)KeyCode.Joystick3Button7);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_select"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_select", (int)KeyCode.Joystick2Button6);
+                PlayerPrefs.SetInt("Def_Joy3_select", (int)KeyCode.Joystick3Button6);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_fire1"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_fire1", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy3_fire1", (int)KeyCode.Joystick3Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_fire2"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_fire2", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy3_fire2", (int)KeyCode.Joystick3Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_skill1"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_skill1", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_skill1", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_skill2"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_skill2", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_skill2", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_skill3"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_skill3", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_skill3", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_characterForward"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_characterForward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_characterForward", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_characterBackward"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_characterBackward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_characterBackward", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_interact"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_interact", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_interact", (int)KeyCode.Joystick3Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy3_jump"))
             {
-                PlayerPrefs.SetInt("Def_Joy3_jump", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy3_jump", (int)KeyCode.Joystick3Button2);
             }
 
             //joystick 4
 
             if (!PlayerPrefs.HasKey("Def_Joy4_start"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_start", (int)KeyCode.Joystick2Button7);
+                PlayerPrefs.SetInt("Def_Joy4_start", (int)KeyCode.Joystick4Button7);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_select"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_select", (int)KeyCode.Joystick2Button6);
+                PlayerPrefs.SetInt("Def_Joy4_select", (int)KeyCode.Joystick4Button6);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_fire1"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_fire1", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy4_fire1", (int)KeyCode.Joystick4Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_fire2"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_fire2", (int)KeyCode.Joystick1Button0);
+                PlayerPrefs.SetInt("Def_Joy4_fire2", (int)KeyCode.Joystick4Button0);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_skill1"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_skill1", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_skill1", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_skill2"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_skill2", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_skill2", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_skill3"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_skill3", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_skill3", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_characterForward"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_characterForward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_characterForward", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_characterBackward"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_characterBackward", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_characterBackward", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_interact"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_interact", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_interact", (int)KeyCode.Joystick4Button2);
             }
             if (!PlayerPrefs.HasKey("Def_Joy4_jump"))
             {
-                PlayerPrefs.SetInt("Def_Joy4_jump", (int)KeyCode.Joystick1Button2);
+                PlayerPrefs.SetInt("Def_Joy4_jump", (int)KeyCode.Joystick4Button2);
             }
         }
     }

@@ -10,13 +10,16 @@ public class ControlsTests
         return probe.frames[probe.frames.Count - 1];
     }
 
-    // A1: the default keys turn held and pressed keys into Commands.
+    // A1: the default keys turn held and pressed keys into Commands, keeping what was saved before; a second
+    // player's pad gives its commands from joystick 2's buttons.
     [Fact]
     public void DefaultKeysGiveTheirCommands()
     {
         Scene.Empty();
+        PlayerPrefs.SetInt("Ada_Fire1", 1);
         var input = new InputManager();
         input.InitDefault();
+        Assert.Equal(1, PlayerPrefs.GetInt("Ada_Fire1"));
         input.LoadDefault(0);
         input.LoadKeys(0);
         var probe = new GameObject("Probe").AddComponent<CommandProbe>();
@@ -42,5 +45,15 @@ public class ControlsTests
             Assert.Equal(pair.Value, Frame(probe));
             Assert.Empty(Frame(probe));
         }
+
+        probe.input = new InputManager();
+        probe.input.InitDefault();
+        probe.input.LoadDefault(2);
+        probe.input.LoadKeys(2);
+        probe.device = 2;
+        Host.Press(KeyCode.Joystick2Button0);
+        Assert.Equal(new[] { "fire1" }, Frame(probe));
+        Host.Press(KeyCode.Joystick1Button0);
+        Assert.Empty(Frame(probe));
     }
 }

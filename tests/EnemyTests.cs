@@ -59,6 +59,12 @@ public class EnemyTests
         Assert.Equal(14, batedor.transform.position.x, 1);
 
         wallBox.enabled = false;
+        while (batedor.currentState != EnemyBatedor.States.FOLLOW) Host.Frame();
+        Vector3 at = player.ada.transform.position;
+        player.ada.transform.position = player.nature.transform.position = new Vector3(-14, 0, 0);   // out of its follow range
+        Host.Frames(3);
+        Assert.Equal(EnemyBatedor.States.IDLE, batedor.currentState);
+        player.ada.transform.position = player.nature.transform.position = at;
         var seen = new HashSet<EnemyBatedor.States>();
         for (int i = 0; i < 300 && player.health == 6; i++) { Host.Frame(); seen.Add(batedor.currentState); }
         Assert.Equal(5, player.health);
@@ -176,8 +182,9 @@ public class EnemyTests
         Host.Frames(40);
         Host.Release(KeyCode.D);
         // Host's part: the attack clip's event calls Attack.
+        boss.damage = 2;
         typeof(BossWood).GetMethod("Attack", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(boss, null);
-        Assert.Equal(5, Object.FindObjectOfType<PlayerManager>().health);
+        Assert.Equal(4, Object.FindObjectOfType<PlayerManager>().health);
 
         boss.Damage(10f);
         Host.Seconds(0.5f);
@@ -238,6 +245,14 @@ public class EnemyTests
         Assert.Superset(new HashSet<string> { "Shoot", "Thorns", "Summon" }, animator.Triggers);
         Assert.Equal(new[] { 1, 2 }, hurts.OrderBy(h => h));
         Assert.True(Count("Minion(Clone)") >= 2);
+
+        var mark = new GameObject("Mark").transform;   // lower than the launch point and 10 away
+        mark.position = new Vector3(30, 14, 0);
+        var shot = Object.Instantiate(boss.projectilePrefab, new Vector3(40, 20, 0), Quaternion.identity);
+        shot.GetComponent<BossProjectile>().Launch(mark, 50);
+        float closest = float.MaxValue;
+        for (int i = 0; i < 150 && shot; i++) { Host.Frame(); if (shot) closest = Mathf.Min(closest, (shot.transform.position - mark.position).magnitude); }
+        Assert.True(closest < 0.5f, closest.ToString());
 
         boss.TakeDamage(400);
         Host.Frame();

@@ -455,7 +455,7 @@ public class LevelObjectTests
     [Fact]
     public void LauncherThrowsTheBallAtTheHeroAndPutsItBack()
     {
-        Scene.Level(nature: false);
+        var player = Scene.Level(nature: false);
         var ball = new GameObject("Ball");
         ball.transform.position = new Vector3(8, 0.5f, 0);
         ball.AddComponent<SphereCollider>();
@@ -474,6 +474,11 @@ public class LevelObjectTests
         Host.Press(KeyCode.L);
         Host.Frame();
         Assert.Equal(new Vector3(8, 0.5f, 0), ball.transform.position);
+        Assert.Equal(Vector3.zero, body.velocity);
+
+        player.ada.transform.position = new Vector3(1, 9, 0);   // higher than 45 degrees reaches: no throw
+        Host.Press(KeyCode.K);
+        Host.Frames(2);
         Assert.Equal(Vector3.zero, body.velocity);
     }
 

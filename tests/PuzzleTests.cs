@@ -565,11 +565,12 @@ public class PuzzleTests
         return best;
     }
 
-    // D12: the pendulum swings between its limits, pausing at the ends; Spin turns its object about its axis.
+    // D12: the pendulum swings between its limits, pausing at the ends, also from a start at its limit; Spin turns
+    // its object about its axis.
     [Fact]
     public void PendulumSwingsAndPausesAtEndsAndSpinTurns()
     {
-        PenduloPuzzle pendulum = null;
+        PenduloPuzzle pendulum = null, fromLimit = null;
         Spin spin = null;
         Scene.Level(() =>
         {
@@ -578,16 +579,21 @@ public class PuzzleTests
             Level.Set(pendulum, "minAngle", -30f);
             Level.Set(pendulum, "maxAngle", 30f);
             Level.Set(pendulum, "cdGrounded", 0.5f);
+            fromLimit = Level.Add<PenduloPuzzle>("Pendulo2");   // from 0 to 45
+            fromLimit.gameObject.AddComponent<Animator>();
             spin = Level.Add<Spin>("Spin");
             spin.speed = 90;
             spin.axis123xyz = 2;
         });
         var angles = new List<float>();
+        float top = 0;
         for (int i = 0; i < 250; i++)
         {
             Host.Frame();
             angles.Add(Scene.Get<float>(pendulum, "currentAngle"));
+            top = Mathf.Max(top, Scene.Get<float>(fromLimit, "currentAngle"));
         }
+        Assert.Equal(45, top);
         Assert.Equal(30, angles.Max());
         Assert.Equal(-30, angles.Min());
         Assert.InRange(LongestRun(angles, 30), 48, 52);   // cdHigh: 1 s

@@ -49,12 +49,13 @@ public static class Scene
 public class CommandProbe : MonoBehaviour
 {
     public InputManager input;
+    public int device;
     public List<List<string>> frames = new List<List<string>>();
 
     void Update()
     {
         var types = new List<string>();
-        foreach (Command c in input.CheckCommands(0)) types.Add(c.type);
+        foreach (Command c in input.CheckCommands(device)) types.Add(c.type);
         frames.Add(types);
     }
 }

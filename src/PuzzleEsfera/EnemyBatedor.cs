@@ -140,6 +140,10 @@ public class EnemyBatedor : EnemyController
             EnemyMove();
             currentState = States.IDLE;
         }
+        else if (!hit.transform)
+        {
+            currentState = States.IDLE;
+        }
     }
 
     private void PreAttackState()

@@ -67,6 +67,7 @@ public class Launcher : MonoBehaviour
         // Definir a velocidade inicial da esfera e que ela vai atingir o jogador
         float HeightDifference = TargetObjectTF.position.y - transform.position.y; // Vai calcular a altura
         float initialVelocity = Mathf.Sqrt((gravity * TargetDistance * TargetDistance) / (2 * (HeightDifference - TargetDistance * TangentAngle))); // Velocidade inicial da esfera
+        if (float.IsNaN(initialVelocity)) return; // Alvo alto demais para este angulo
 
         float velocityY = TangentAngle * initialVelocity; // Velocidade da esfera em y
 
@@ -92,6 +93,7 @@ public class Launcher : MonoBehaviour
 
         float HeightDifference = TargetObjectTF.position.y - transform.position.y;
         float initialVelocity = Mathf.Sqrt((gravity * TargetDistance * TargetDistance) / (2 * (HeightDifference - TargetDistance * TangentAngle)));
+        if (float.IsNaN(initialVelocity)) return;
 
         float velocityY = TangentAngle * initialVelocity;
 

@@ -23,5 +23,7 @@ namespace UnityEngine
         Joystick1Button5, Joystick1Button6, Joystick1Button7,
         Joystick2Button0 = 370, Joystick2Button1, Joystick2Button2, Joystick2Button3, Joystick2Button4,
         Joystick2Button5, Joystick2Button6, Joystick2Button7,
+        Joystick3Button0 = 390, Joystick3Button2 = 392, Joystick3Button6 = 396, Joystick3Button7,
+        Joystick4Button0 = 410, Joystick4Button2 = 412, Joystick4Button6 = 416, Joystick4Button7,
     }
 }

@@ -148,7 +148,7 @@ public class PlayerController : PhysicsObject
         {
             Debug.Log("Enemy Collision Knock!");
             int damage = other.GetComponent<Enemy>().damage;
-            Damage();
+            Damage(damage);
             isKnockback = true;
             knockbackTime = initKnockTime;
             Jump(20);

@@ -68,11 +68,11 @@ public class PenduloPuzzle : MonoBehaviour
         currentTime = 0;
         if(newAngle <= minAngle)
         {
-            dtAngle *= -1;
+            dtAngle = Mathf.Abs(dtAngle);
         } 
         else if(newAngle >= maxAngle)
         {
-            dtAngle *= -1;
+            dtAngle = -Mathf.Abs(dtAngle);
         }
           
         newAngle += dtAngle;
@@ -82,7 +82,7 @@ public class PenduloPuzzle : MonoBehaviour
         Vector3 rot = transform.rotation.eulerAngles;
         rot.x = Mathf.Clamp(currentAngle, minAngle, maxAngle);
         rot.y = -90f;
-        rot.z = transform.rotation.z;
+        rot.z = transform.rotation.eulerAngles.z;
 
         transform.rotation = Quaternion.Euler(rot);
     }

@@ -10,6 +10,7 @@ public class BossProjectile : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        if (rigid) return; // Launch has already started it
         rigid = GetComponent<Rigidbody>();
         initialPosition = transform.position;
         initialRotation = transform.rotation;
@@ -25,13 +26,14 @@ public class BossProjectile : MonoBehaviour
     {
         Start();
         Vector3 SelfPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-        Vector3 TargetObjectPos = new Vector3(TargetObjectTF.position.x, TargetObjectTF.position.y, TargetObjectTF.position.z);
+        Vector3 TargetObjectPos = new Vector3(TargetObjectTF.position.x, transform.position.y, TargetObjectTF.position.z);
         transform.LookAt(TargetObjectPos);
         float TargetDist = Vector3.Distance(SelfPos, TargetObjectPos);
         float Gravity = Physics.gravity.y;
         float tanAlpha = Mathf.Tan(LaunchAngle * Mathf.Deg2Rad);
         float H = TargetObjectTF.position.y - transform.position.y;
-        float Vz = Mathf.Sqrt(Gravity * TargetDist * TargetDist / (2.0f * (H - TargetDist) * tanAlpha));
+        float Vz = Mathf.Sqrt(Gravity * TargetDist * TargetDist / (2.0f * (H - TargetDist * tanAlpha)));
+        if (float.IsNaN(Vz)) return; // out of reach at this angle
         float Vy = tanAlpha * Vz;
         Vector3 localVelocity = new Vector3(0f, Vy, Vz);
         Vector3 globalVelocity = transform.TransformDirection(localVelocity);

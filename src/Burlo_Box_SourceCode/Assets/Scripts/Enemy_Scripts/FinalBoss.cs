@@ -170,7 +170,7 @@ public class FinalBoss : BossController
         if (alive)
         {
             ative = true;
-            currentAttackCount = (int)(Random.Range(1f, 4f));
+            currentAttackCount = Random.Range(1, 4);
             currentState = (States)currentAttackCount;
         }
         else
