@@ -38,7 +38,7 @@ public class LevelTests
         Assert.Single(Object.FindObjectsOfType<PlayerManager>());
     }
 
-    // A3: D runs (running flag), Space jumps; jump charges come back on landing.
+    // A3: D runs (running flag), Space jumps; jump charges come back on landing; a jump while running keeps the run.
     [Fact]
     public void HeroRunsAndJumps()
     {
@@ -60,6 +60,14 @@ public class LevelTests
         Host.Frames(60);
         Assert.Equal(0, nature.transform.position.y, 1);
         Assert.Equal(2, nature.jumpCharges);
+
+        Host.Hold(KeyCode.D);
+        Host.Frames(5);
+        Host.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.True(player.running);
+        Assert.True(nature.body.velocity.x > 0);
+        Host.Release(KeyCode.D);
     }
 
     // A3: Ada jumps twice in the air; Nature's second press while falling glides instead.

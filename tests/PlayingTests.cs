@@ -291,15 +291,16 @@ public class PlayingTests
         Assert.True(back.anim.GetBool("Activate"));
     }
 
-    // A12: pickups add health and fake health up to their max, collectibles give a life per threshold;
-    // power-ups buff both heroes' speed or damage for their time.
+    // A12: pickups add health and fake health up to their max, collectibles give a life per threshold, and
+    // their sound plays on once they are gone; power-ups buff both heroes' speed or damage for their time.
     [Fact]
     public void PickupsAndPowerUpsKeepTheirLimitsAndTime()
     {
         PowerUp speed = null, damage = null;
+        var chime = new AudioClip();
         var player = Play(() =>
         {
-            Pick(2, 0, 1);
+            Pick(2, 0, 1).GetComponent<AudioSource>().clip = chime;
             Pick(3, 1, 2);
             Pick(4, 1, 2);
             Pick(5, 2, 6);
@@ -318,6 +319,7 @@ public class PlayingTests
         Assert.Equal(4, player.lives);
         Assert.Equal(2, player.pickUpPoints);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<PickUp>());
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.clip == chime && s.isPlaying);
 
         Walk(player, KeyCode.D, 7.5f);
         Assert.Equal(8, player.nature.buffSpeed);

@@ -209,13 +209,13 @@ public class PuzzleTests
         return gear;
     }
 
-    // D4: each interaction turns a gear by its step; pointer at 315 and small gear at 360 open the door and lock
-    // the gears.
+    // D4: each interaction turns a gear by its step, also from a start at its limit; pointer at 315 and small gear
+    // at 360 open the door and lock the gears.
     [Fact]
     public void GearsAtTheirAnglesOpenTheDoor()
     {
-        Trigger pointerLever = null, smallLever = null;
-        GearPlacement pointer = null, small = null;
+        Trigger pointerLever = null, smallLever = null, fromLimitLever = null;
+        GearPlacement pointer = null, small = null, fromLimit = null;
         GearPuzzle puzzle = null;
         var p = Scene.Level(() =>
         {
@@ -223,12 +223,16 @@ public class PuzzleTests
             smallLever = Trig<Trigger>(10, 7);
             pointer = Gear(225, 45, 315, 6);
             small = Gear(270, 90, 360, 7);
+            fromLimitLever = Trig<Trigger>(15, 9);
+            fromLimit = Gear(0, 45, 90, 9);
             puzzle = Level.Add<GearPuzzle>("GearPuzzle");
             puzzle.ID = 6;
             puzzle.pointer = pointer;
             puzzle.SmallGear = small;
             puzzle.door = Door(20);
         });
+        Use(p, fromLimitLever, 2);
+        Assert.Equal(90, fromLimit.newAngle);
         Use(p, pointerLever);
         Host.Seconds(2);
         Assert.Equal(270, pointer.transform.rotation.eulerAngles.z, 1);

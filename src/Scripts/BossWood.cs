@@ -78,7 +78,7 @@ public class BossWood : Enemy
                 newUnitFrame = Instantiate(unitFrame, FindObjectOfType<Canvas>().transform, false);
                 newUnitFrame.SetActive(true);
                 lifeBar = newUnitFrame.GetComponentInChildren<UIProgressBar>().gameObject;
-                lifeBar.GetComponent<UIProgressBar>().fillAmount = life;
+                lifeBar.GetComponent<UIProgressBar>().fillAmount = life / maxLife;
 
             }
             else if (lifeBar.GetComponent<UIProgressBar>().fillAmount > life / maxLife)

@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
                     move = true;
                     playerList[player].Move(1);
                 }
-                else
+                else if (!move)
                 {
                     move = false;
                     playerList[player].Move(0);

@@ -16,5 +16,16 @@ namespace UnityEngine
         public void PlayDelayed(float delay) => playing = true;
         public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip) { }   // nothing is heard
+
+        // Plays the clip from a new object of its own at the point, so it outlives the caller's object
+        // (the object is kept: clips have no length here).
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("PlayClipAtPoint");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+        }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class BatteryLightRow : MonoBehaviour
 {
     Transform[] children;
-    Color color;
+    Color color = new Color(1, 245f/255f, 124f/255f);
 
     // Use this for initialization
     void Start () {
@@ -12,7 +12,6 @@ public class BatteryLightRow : MonoBehaviour
         {
             children[i] = transform.GetChild(i);
         }
-        color = new Color(1, 245f/255f, 124f/255f);
     }
 	
 	// Update is called once per frame

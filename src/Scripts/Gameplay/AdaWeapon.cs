@@ -13,12 +13,12 @@ public class AdaWeapon : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        Notification.ShowMessage("Você adquiriu", "Arma Laser", 1.5f);
         //col = ada, ou seja, se ela entrar nessa área dispara o que tem aqui
         if (col.gameObject.transform.parent != null)
         {
             if (col.gameObject.transform.parent.tag == "Player")
             {
+                Notification.ShowMessage("Você adquiriu", "Arma Laser", 1.5f);
                 PlayerPrefs.SetInt("Ada_Fire1", 1);
                 manager.LoadPlayerInfo();
                 Destroy(gameObject);

@@ -29,14 +29,14 @@ public class FungiElevatorFloor : MonoBehaviour
         if (other.transform.tag == "Player")
         {
             other.transform.parent = null;
-        }
 
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform child = transform.GetChild(i);
-            if (child.CompareTag("Player"))
+            for (int i = 0; i < transform.childCount; i++)
             {
-                child.parent = null;
+                Transform child = transform.GetChild(i);
+                if (child.CompareTag("Player"))
+                {
+                    child.parent = null;
+                }
             }
         }
     }

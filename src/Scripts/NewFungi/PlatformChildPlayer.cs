@@ -32,14 +32,14 @@ public class PlatformChildPlayer : MonoBehaviour
         {
             other.transform.parent = null;
 		
-        }
-        for(int i = 0; i < transform.childCount; i++)
-        	{
-			Transform child = transform.GetChild(i);
-			if(child.CompareTag("Player"))
-			{
-				child.parent = null;
+            for(int i = 0; i < transform.childCount; i++)
+            {
+				Transform child = transform.GetChild(i);
+				if(child.CompareTag("Player"))
+				{
+					child.parent = null;
+				}
 			}
-		}
+        }
     }
 }

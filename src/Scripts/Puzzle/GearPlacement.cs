@@ -37,15 +37,22 @@ public class GearPlacement : InteractiveObject
         transform.rotation = Quaternion.Euler(rotation);
     }
 
+    // Travada pelo puzzle: termina a rotação no ângulo final
+    void OnDisable()
+    {
+        angle = newAngle;
+        Update();
+    }
+
     public void Rotate()
     {
         if (newAngle <= minAngle)
         {
-            dtAngle *= -1;
+            dtAngle = Mathf.Abs(dtAngle);
         }
         else if (newAngle >= maxAngle)
         {
-            dtAngle *= -1;
+            dtAngle = -Mathf.Abs(dtAngle);
         }
         newAngle += dtAngle;
     }

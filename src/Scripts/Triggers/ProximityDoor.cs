@@ -23,8 +23,11 @@ public class ProximityDoor : MonoBehaviour {
     {
         if (this.enabled && col.gameObject.tag == "Player" && col.gameObject.GetComponent<PlayerController>().enabled)
         {
+            if (!ani.GetBool("isOpen"))
+            {
+                m_Door_Sound.Play();
+            }
             ani.SetBool("isOpen", true);
-            m_Door_Sound.Play();
         }
     }
 

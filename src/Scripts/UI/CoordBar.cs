@@ -83,7 +83,7 @@ public class CoordBar : MonoBehaviour {
         // Vertial 
         // Altera foto da barra
         VBarSize = Mathf.Abs(transform.position.y - pos.y); // Calcula posição pelo valor absoluto do controlador - posição do player
-        VBarSize = Mathf.Clamp(VBarSize, 0, sizeVertical); // Limitar o valor dos offsets do controlador em baixo em alto, impedindo de fugir da barra    
+        VBarSize = Mathf.Clamp(VBarSize, 0, sizeVertical * .2f); // Limitar o valor dos offsets do controlador em baixo em alto, impedindo de fugir da barra    
         VBar.size = new Vector2(VBarSize / .2f, VBar.size.y); // atribuindo o valor relativo no tamanho da barra
 
 

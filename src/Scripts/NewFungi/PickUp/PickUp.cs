@@ -17,7 +17,7 @@ public class PickUp : MonoBehaviour
     {
         if (col.gameObject.transform.tag == "Player")
         {
-            m_Pickup_Sound.PlayDelayed(10);
+            AudioSource.PlayClipAtPoint(m_Pickup_Sound.clip, transform.position);
             col.gameObject.GetComponent<PlayerController>().manager.AddPickUp(type, value);
             Destroy(gameObject);
         }
