@@ -154,7 +154,6 @@ public class GameManager : MonoBehaviour
                 }
                 else if (!move)
                 {
-                    move = false;
                     playerList[player].Move(0);
                 }
                 if (c.type == "up2")
