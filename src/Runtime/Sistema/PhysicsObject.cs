@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /*
- * PhysicsObject deve ser usada quando aquele GameLabel NÃO depende do spline pra funcionar.
+ * PhysicsObject deve ser usada quando aquele GameObject NÃO depende do spline pra funcionar.
  * Ex:
  * Player no Area 2D
  * 
