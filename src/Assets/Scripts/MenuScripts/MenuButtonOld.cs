@@ -54,10 +54,10 @@ public class MenuButtonOld : MonoBehaviour, IPointerEnterHandler, IPointerDownHa
 
     internal void SwitchButton()
     {
-        var On = GetComponentInChildren<Text>().text.Replace("On", "Off");
-        var Off = GetComponentInChildren<Text>().text.Replace("Off", "On");
+        var offText = GetComponentInChildren<Text>().text.Replace("On", "Off");
+        var onText = GetComponentInChildren<Text>().text.Replace("Off", "On");
 
-        GetComponentInChildren<Text>().text = menuManager.libras ? Off : On;
+        GetComponentInChildren<Text>().text = menuManager.libras ? onText : offText;
 
     }
 
