@@ -13,7 +13,6 @@ namespace UnityEngine
         // True from Play or PlayDelayed until Stop (clips have no length here).
         public bool isPlaying => playing;
         public void Play() => playing = true;
-        public void PlayDelayed(float delay) => playing = true;
         public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip) { }   // nothing is heard
 
